@@ -1,7 +1,7 @@
 namespace Utility {
     public class NLogUtility {
         public static void Reconfigure(NLog.LogLevel logLevel) {
-            NLog.Config.LoggingRuleCollection rules = NLog.LogManager.Configuration.LoggingRules;
+            System.Collections.Generic.IList<NLog.Config.LoggingRule> rules = NLog.LogManager.Configuration.LoggingRules;
 
             // Every rule gets the same threshold, replacing whatever per-rule levels the
             // configuration file set.
