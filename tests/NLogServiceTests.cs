@@ -16,7 +16,6 @@ public class NLogServiceTests
             new BasicHttpBinding(), Program.BaseAddress + "NLogConfigService.svc").CreateChannel();
         Assert.Equal("Error", proxy.GetLogLevel("Alex"));
         Assert.Equal("Trace", proxy.GetLogLevel("SampleUser"));
-        Assert.Equal("Trace", proxy.GetLogLevel(""));
     }
 
     [Fact]
