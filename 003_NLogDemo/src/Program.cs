@@ -27,9 +27,21 @@ namespace NLogDemo
             var channelFactory = new System.ServiceModel.ChannelFactory<NLogService.INLogConfigService>(binding, address);
             var proxy = channelFactory.CreateChannel();
             string user = "SampleUser";
-            // This call blocks. If the service cannot be reached, the exception leaves Main before
-            // the form is shown.
-            string logLevelString = proxy.GetLogLevel(user);
+            // This call blocks. If the service cannot be reached, the channel and its factory are
+            // aborted and the exception leaves Main before the form is shown.
+            string logLevelString;
+            try
+            {
+                logLevelString = proxy.GetLogLevel(user);
+                ((System.ServiceModel.IClientChannel)proxy).Close();
+                channelFactory.Close();
+            }
+            catch
+            {
+                ((System.ServiceModel.IClientChannel)proxy).Abort();
+                channelFactory.Abort();
+                throw;
+            }
 
             // The match is case-sensitive. Any other value, including null, leaves the existing
             // NLog setup unchanged.
