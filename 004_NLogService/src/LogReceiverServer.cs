@@ -23,7 +23,6 @@ namespace NLogService
 
             foreach (var ev in events)
             {
-                var logger = NLog.LogManager.GetLogger(ev.LoggerName);
                 ldb.InsertLog(ev);
             }       
         }
