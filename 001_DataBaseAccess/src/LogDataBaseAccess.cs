@@ -57,12 +57,12 @@ namespace DataBaseAccess
                     CommandText = dataBaseNode.Attributes["commandText"].Value;
                     foreach (System.Xml.XmlNode node in dataBaseNode.SelectNodes("parameter"))
                     {
-                        DBParameter adparameter = new DBParameter();
-                        adparameter.Name = node.Attributes["name"].Value;
+                        DBParameter dbParameter = new DBParameter();
+                        dbParameter.Name = node.Attributes["name"].Value;
                         // The property key is the parameter name without "@", e.g. "@message"
                         // reads ev.Properties["message"].
-                        adparameter.Layout = node.Attributes["name"].Value.Replace("@", "");
-                        DBParameters.Add(adparameter);
+                        dbParameter.Layout = node.Attributes["name"].Value.Replace("@", "");
+                        DBParameters.Add(dbParameter);
                     }
                 }
             }
@@ -76,11 +76,11 @@ namespace DataBaseAccess
                 using (SqlConnection sqlConn = new SqlConnection(DBConn))
                 {
                     SqlCommand sqlCommand = new SqlCommand(CommandText, sqlConn);
-                    foreach (DBParameter adparameter in DBParameters)
+                    foreach (DBParameter dbParameter in DBParameters)
                     {
                         // The indexer throws when the event lacks the property, so one missing key
                         // skips the whole insert.
-                        sqlCommand.Parameters.AddWithValue(adparameter.Name, ev.Properties[adparameter.Layout]);
+                        sqlCommand.Parameters.AddWithValue(dbParameter.Name, ev.Properties[dbParameter.Layout]);
                     }
                     // Open and execute failures are logged here, and the using block still
                     // disposes the connection.
